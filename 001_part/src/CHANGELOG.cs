@@ -41,6 +41,17 @@ public class AdditionalPlayerInput : MonoBehaviour
         this.changeIncrement = 0.5f;
         this.LockedStart = true;
     }
+    public virtual void Start()
+    {
+        this.chMotor = (CharacterMotor)this.GetComponent(typeof(CharacterMotor));
+        this.chController = (CharacterController)this.GetComponent(typeof(CharacterController));
+        this.mainGUI = Camera.main.GetComponent("MainGUI");
+        this.MainCameraMouseLook = Camera.main.GetComponent("MouseLook");
+        this.defPos = this.transform.position;
+        this.defRot = this.transform.localRotation;
+        this.defCameraRot = Camera.main.transform.localRotation;
+        AdditionalPlayerInput.actualfov = Camera.main.fieldOfView;
+    }
     public virtual void ResetPlayer(bool OnlyPosition)
     {
         this.transform.position = ((Vector3)this.defPos);

@@ -23,7 +23,7 @@ mainGUI = (MainGUI) Camera.main.gameObject.GetComponent("MainGUI");
 	public virtual void Update () {
 		// Get the input vector from keyboard or analog stick
 		Vector3 directionVector = new Vector3(0, 0, 0);
-if (!mainGUI.IsPauseEnabled && !mainGUI.IsItEndedMP)
+if (!MainGUI.IsPauseEnabled && !mainGUI.IsItEndedMP)
 {
     // Each entry must be a KeyCode name or Enum.Parse throws; it is parsed again every frame.
     if (Input.GetKey(((KeyCode) Enum.Parse(typeof(KeyCode), MainGUI.LockInputArray[0]))))

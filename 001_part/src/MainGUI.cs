@@ -234,6 +234,7 @@ public class MainGUI : MonoBehaviour
 
 	public virtual void SavePlayerPrefs()
 	{
+		PlayerPrefs.SetInt("Language", language);
 		PlayerPrefs.SetInt("ResX", Screen.width);
 		PlayerPrefs.SetInt("ResY", Screen.height);
 		PlayerPrefsX.SetBool("ResFullscreen", Screen.fullScreen);
