@@ -49,6 +49,7 @@ sealed class Peer : IDisposable
         {
             process.StandardInput.WriteLine(command);
             Last = Read();
+            Assert.DoesNotContain("no enabled button", Last);
         }
         return Last;
     }
