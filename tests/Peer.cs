@@ -54,14 +54,18 @@ sealed class Peer : IDisposable
         return Last;
     }
 
-    /// <summary>Runs frames until the screen shows the text, as a player waits for the other peer.</summary>
-    public string Until(string text)
+    /// <summary>
+    /// Runs frames until the screen shows the text (or no longer shows it), as a player waits for
+    /// the other peer, which runs frames meanwhile too.
+    /// </summary>
+    public string Until(string text, Peer other = null, bool shown = true)
     {
-        for (int i = 0; i < 100 && !Last.Contains(text); i++)
+        for (int i = 0; i < 100 && Last.Contains(text) != shown; i++)
         {
+            other?.Do("wait 5");
             Do("wait 5");
         }
-        Assert.Contains(text, Last);
+        Assert.Equal(shown, Last.Contains(text));
         return Last;
     }
 
