@@ -124,9 +124,9 @@ public class MainMenuTests
     public void TheNicknameIsSavedAndShownAgainAtTheNextStart()
     {
         using var game = new Peer();
-        game.Do("click Multiplayer", "click Player Options", "type 1 Alice", "click Back");
+        game.Do("click Multiplayer", "click Player Options", @"type 1 Al\nice", "click Back");
         using var again = game.Restart();
-        Assert.Contains("- Nickname :  {1: Alice}", again.Do("click Multiplayer", "click Player Options"));
+        Assert.Contains(@"- Nickname :  {1: Al\nice}", again.Do("click Multiplayer", "click Player Options"));
     }
 
     [Fact]

@@ -103,7 +103,9 @@ public class MultiplayerTests
             host.Do("press Escape");
             Assert.Contains("- Winner : Carl", client.Do("hold W 180"));
             host.Until("- Winner : Carl");
-            host.Do("click Change Server Settings", "click Unusual Downtown");
+            host.Do("click Change Server Settings", "click Unusual Downtown", "click Blast Tendency", "click Elevated Highground");
+            Assert.Contains("[   - Unusual Downtown [1/4]]", host.Do("click Wanderer Hideout"));
+            host.Do("click Unusual Downtown");
             Assert.Contains("== BlastTendency", host.Do("click Start"));
             client.Until("== BlastTendency");
             Assert.Contains("- Winner : Hana", host.Do("hold W 250"));
@@ -157,6 +159,8 @@ public class MultiplayerTests
         {
             Assert.Contains("Carl : hello there", client.Do("type 1 hello there", "press Return"));
             host.Until("Carl : hello there");
+            host.Do("type 1 hi Carl", "press Return");
+            client.Until("Hana : hi Carl", host);
         }
     }
 }

@@ -51,7 +51,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -92,7 +91,6 @@ namespace UnityEngine
         internal Component Clone() => (Component)MemberwiseClone();
 
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public AudioSource audio => (AudioSource)GetComponent(typeof(AudioSource));
         public Camera camera => (Camera)GetComponent(typeof(Camera));
         public NetworkView networkView => (NetworkView)GetComponent(typeof(NetworkView));

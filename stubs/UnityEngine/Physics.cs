@@ -85,8 +85,8 @@ namespace UnityEngine
 
     public static class GL
     {
-        public static bool revertBackfacing;
-
-        public static void SetRevertBackfacing(bool revertBackFaces) => revertBackfacing = revertBackFaces;
+        public static void SetRevertBackfacing(bool revertBackFaces)
+        {
+        }
     }
 }
