@@ -156,8 +156,6 @@ namespace UnityEngine
             int current = ++session;
             peerType = NetworkPeerType.Server;
             myId = lastId = 0;
-            clients.Clear();
-            buffered.Clear();
             TcpListener accepting = listener;
             Run(() =>
             {
