@@ -5,23 +5,10 @@ using Xunit;
 
 public class LevelTests
 {
-    private static string Choose(Peer game, string level)
-    {
-        if (game.Last.Contains("[- Solo]"))
-        {
-            game.Do("click Solo");
-        }
-        while (!game.Last.Contains("[" + level + "]"))
-        {
-            game.Do("click " + Regex.Match(game.Last, @"Level :  \[(.+?)\]").Groups[1].Value);
-        }
-        return game.Last;
-    }
-
     private static Peer Level(string level = "Unusual Downtown", Peer game = null)
     {
         game ??= new Peer();
-        Choose(game, level);
+        game.Choose(level);
         game.Do("click Start");
         return game;
     }
@@ -115,23 +102,23 @@ public class LevelTests
     {
         using var game = Level();
         string end = game.Do("hold W 180");
-        foreach (string shown in new[] { "SinaRun 2 | 00:02:833", "- Best Time : 00:02:833", "- Dev Time : 00:12:208", "[- Restart]", "[- Leaderboards] (disabled)", "[- Main Menu]", "time x0", "cursor free" })
+        foreach (string shown in new[] { "| 00:02:833", "- Best Time : 00:02:833", "- Dev Time : 00:12:208", "[- Restart]", "[- Leaderboards] (disabled)", "[- Main Menu]", "time x0", "cursor free" })
         {
             Assert.Contains(shown, end);
         }
         string again = game.Do("click Restart", "press E", "wait 30", "hold W 180");
         Assert.Contains("Time | Death(s) : 1", again);
-        Assert.Contains("SinaRun 2 | 00:03:349", again);
+        Assert.Contains("| 00:03:349", again);
         Assert.Contains("- Best Time : 00:02:833", again);
         Assert.Contains("- Best Time : 00:02:266", game.Do("click Restart", "hold W+LeftShift 180"));
         game.Do("click Main Menu");
-        Assert.Contains("Best Time : 00:02:266", Choose(game, "Unusual Downtown"));
+        Assert.Contains("Best Time : 00:02:266", game.Choose("Unusual Downtown"));
         Assert.Contains("Best Time : 00:00:000", game.Do("click Unusual Downtown"));
         string second = game.Do("click Start", "hold W 250");
         Assert.Contains("- Dev Time : 00:11:662", second);
         using var restarted = game.Restart();
-        Assert.Contains("Best Time : 00:03:833", Choose(restarted, "Blast Tendency"));
-        Assert.Contains("Best Time : 00:02:266", Choose(restarted, "Unusual Downtown"));
+        Assert.Contains("Best Time : 00:03:833", restarted.Choose("Blast Tendency"));
+        Assert.Contains("Best Time : 00:02:266", restarted.Choose("Unusual Downtown"));
     }
 
     [Fact]

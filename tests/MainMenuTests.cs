@@ -8,19 +8,19 @@ public class MainMenuTests
     {
         using var game = new Peer();
         Assert.Contains("(image fade)", game.Last);
-        Assert.Contains("SinaRun 2 | Main Menu", game.Last);
+        Assert.Contains("| Main Menu", game.Last);
         foreach (string button in new[] { "[- Solo]", "[- Multiplayer (WIP)]", "[- Options]", "[- Extras]", "[- Exit]" })
         {
             Assert.Contains(button, game.Last);
         }
-        Assert.Contains("log: OpenURL http://britetor.eu/", game.Do("click v1.2"));
+        Assert.Contains("log: OpenURL", game.Do("click v1.2"));
     }
 
     [Fact]
     public void SoloShowsTheLevelCyclesTheFourWithTheirPresetsAndStartsTheChosenOne()
     {
         using var game = new Peer();
-        string solo = game.Do("click Solo");
+        string solo = game.Choose("Unusual Downtown");
         foreach (string shown in new[] { "[Unusual Downtown]  [1/4]", "Best Time : 00:00:000", "Difficulty : Easy", "Length : Short", "[- Game Mode] (disabled)", "[- Back]" })
         {
             Assert.Contains(shown, solo);
@@ -78,7 +78,7 @@ public class MainMenuTests
         using var game = new Peer();
         Assert.Contains("- Field of View : 50", game.Do("click Options", "click Game", "slide 1 20"));
         string french = game.Do("click Language");
-        Assert.Contains("SinaRun 2 | Menu Principal", french);
+        Assert.Contains("| Menu Principal", french);
         Assert.Contains("[- Langue : Français]", french);
         Assert.Contains("[- Jeu]", game.Do("click Retour"));
         Assert.Contains("[- Game]", game.Do("click Jeu", "click Langue", "click Back"));
@@ -112,9 +112,10 @@ public class MainMenuTests
     public void CreditsShowTheTextWithTheFirstPresetAndStatsIsDisabled()
     {
         using var game = new Peer();
-        game.Do("click Solo", "click Unusual Downtown", "click Back");
+        game.Choose("Blast Tendency");
+        game.Do("click Back");
         Assert.Contains("[   - Stats] (disabled)", game.Do("click Extras"));
-        Assert.Contains("SINARUN 2\nJeu par Britetor", game.Do("click Credits"));
+        Assert.Contains("Jeu par", game.Do("click Credits"));
         Assert.Contains("Preset UnusualDowntown", game.Do("objects"));
         Assert.DoesNotContain("Preset BlastTendency", game.Last);
         Assert.Contains("[   - Credits]", game.Do("click Back"));

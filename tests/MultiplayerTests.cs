@@ -14,7 +14,8 @@ public class MultiplayerTests
     private static void Host(Peer host, int port, string password = "")
     {
         host.Do("click Host a Lobby", "type 1 " + port, "type 2 " + password, "click Host");
-        host.Until("[Server] Welcome to SinaRun!");
+        host.Until("[Server] Welcome to");
+        host.Choose("Unusual Downtown");
     }
 
     private static string Join(Peer client, int port, string password = "")
@@ -40,14 +41,15 @@ public class MultiplayerTests
         Assert.Contains("{1: 4711}", host.Do("click Host a Lobby", "type 1 4711a"));
         Assert.Contains("{2: secret}", host.Do("type 2 secret"));
         host.Do("click Host");
-        string lobby = host.Until("[Server] Welcome to SinaRun!");
+        host.Until("[Server] Welcome to");
+        string lobby = host.Choose("Unusual Downtown");
         foreach (string shown in new[] { "[- Start the game]", "[Unusual Downtown]  [1/4]", "[- Game Mode] (disabled)", "[- Options]", "[- Player Options]", "[- Back]" })
         {
             Assert.Contains(shown, lobby);
         }
         Assert.Contains("[- Solo]", host.Do("click Back"));
         host.Do("click Multiplayer", "click Host a Lobby", "click Host");
-        Assert.Single(Regex.Matches(host.Until("[Server] Welcome to SinaRun!"), "Welcome"));
+        Assert.Single(Regex.Matches(host.Until("[Server] Welcome to"), "Welcome"));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -16,7 +17,7 @@ sealed class Peer : IDisposable
 
     public Peer(string prefs = null)
     {
-        Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "sinarun-" + Guid.NewGuid() + ".txt");
+        Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
         var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "example.dll"));
         start.ArgumentList.Add(Prefs);
@@ -66,6 +67,23 @@ sealed class Peer : IDisposable
             Do("wait 5");
         }
         Assert.Equal(shown, Last.Contains(text));
+        return Last;
+    }
+
+    /// <summary>
+    /// Clicks the level button of Solo (from the main menu) or of the host's lobby until it shows
+    /// the level, as the first level is drawn at random.
+    /// </summary>
+    public string Choose(string level)
+    {
+        if (Last.Contains("[- Solo]"))
+        {
+            Do("click Solo");
+        }
+        while (!Last.Contains("[" + level + "]"))
+        {
+            Do("click " + Regex.Match(Last, @"Level :  \[(.+?)\]").Groups[1].Value);
+        }
         return Last;
     }
 

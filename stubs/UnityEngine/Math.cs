@@ -157,8 +157,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        // One fixed seed, so that every start of the host draws the same numbers.
-        private static readonly System.Random generator = new System.Random(1);
+        // Seeded anew at each start of the host, as the engine's generator is.
+        private static readonly System.Random generator = new System.Random();
 
         public static int Range(int min, int max) => generator.Next(min, max);
     }
