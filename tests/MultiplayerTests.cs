@@ -38,7 +38,10 @@ public class MultiplayerTests
     public void HostingOpensTheLobbyWithTheWelcomeAndBackClosesIt()
     {
         using var host = Named("Hana");
-        Assert.Contains("{1: 4711}", host.Do("click Host a Lobby", "type 1 4711a"));
+        string noPort = host.Do("click Host a Lobby", "type 1 ", "click Host");
+        Assert.Contains("[- Host]", noPort);
+        Assert.DoesNotContain("Exception", noPort);
+        Assert.Contains("{1: 4711}", host.Do("type 1 4711a"));
         Assert.Contains("{2: secret}", host.Do("type 2 secret"));
         host.Do("click Host");
         host.Until("[Server] Welcome to");
@@ -64,6 +67,8 @@ public class MultiplayerTests
         Join(client, 47199, "pw");
         Assert.Contains("[- Back]", client.Until("- Error : ConnectionFailed"));
         client.Do("click Back", "click Multiplayer");
+        Assert.Contains("[- Connect]", client.Do("click Manual Connection", "type 2 ", "click Connect"));
+        client.Do("click Back");
         string connecting = Join(client, 47102, "pw");
         Assert.Contains("- Connecting..", connecting);
         Assert.Contains("[- Cancel]", connecting);

@@ -192,7 +192,7 @@ public class CameraInvert : MonoBehaviour
         ((Component)this).camera.ResetWorldToCameraMatrix();
         ((Component)this).camera.ResetProjectionMatrix();
         Camera cam = ((Component)this).camera;
-        cam.projectionMatrix = cam.projectionMatrix * Matrix4x4.Scale(new Vector3(1f, 1f, 1f));
+        cam.projectionMatrix = cam.projectionMatrix * Matrix4x4.Scale(new Vector3(-1f, 1f, 1f));
     }
     public virtual void OnPreRender()
     {

@@ -418,14 +418,14 @@ public class MainGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Rejects a key that is already bound in one of the first nine slots and shows the message in
+	/// Rejects a key that is already bound in one of the slots and shows the message in
 	/// that slot's label instead. Waiting continues until a key is accepted or the rebinding is
 	/// cancelled.
 	/// </summary>
 	public virtual void onKeyDown(object incomingKey)
 	{
 		string text = incomingKey.ToString();
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < LockInputArray.Length; i++)
 		{
 			if (text == LockInputArray[i])
 			{
@@ -709,10 +709,8 @@ public class MainGUI : MonoBehaviour
 				}
 				if (GUILayout.Button("- " + LangText(2, 16) + " : " + FullScreenString))
 				{
-					// The label is built from the state before the toggle, and it is not refreshed
-					// again after the toggle.
-					SetFullscreenString();
 					Screen.fullScreen = !Screen.fullScreen;
+					SetFullscreenString();
 				}
 				scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(285f), GUILayout.Height(225f));
 				SelResolutionInt = GUILayout.SelectionGrid(SelResolutionInt, SelResolutionString, 1);

@@ -455,9 +455,8 @@ public class MainMenu : MonoBehaviour
     {
         var str = incomingKey.ToString();
         int num2;
-        // Only the first nine bound keys are checked for clashes, so the last slot (index 9) can
-        // be matched by a new key without being reported as a duplicate.
-        for(num2 = 0; num2 < 9; num2++)
+        // Every bound key is checked for clashes.
+        for(num2 = 0; num2 < LockInputArray.Length; num2++)
         {
             if(str == LockInputArray[num2])
             {
@@ -644,16 +643,16 @@ public class MainMenu : MonoBehaviour
 
         if(AreMultiPlayerOpen == true && AreHosting == true)
         {
-            // Non-digit characters are removed every frame, so int.Parse below never meets
-            // letters, but it can still throw when the field is empty.
+            // Non-digit characters are removed every frame; an empty or too long port leaves the
+            // button without effect.
             tempPortToUse = Regex.Replace(tempPortToUse, @"[^0-9]", "");
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {20}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {20}))) && int.TryParse(tempPortToUse, out int port))
             {
                 Network.incomingPassword = tempPasswordToUse;
                 Network.InitializeSecurity();
                 // NAT punchthrough is requested only when the machine has no public address.
-                Network.InitializeServer(32, int.Parse(tempPortToUse), !Network.HavePublicAddress());
+                Network.InitializeServer(32, port, !Network.HavePublicAddress());
 
                 AreHosting = false;
                 AreMultiPlayerOpen = false;
@@ -781,11 +780,11 @@ public class MainMenu : MonoBehaviour
             tempIPToUse = Regex.Replace(tempIPToUse, @"( )+", "");
             tempPortToUse = Regex.Replace(tempPortToUse, @"[^0-9]", "");
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {18}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {18}))) && int.TryParse(tempPortToUse, out int port))
             {
                 AreAdvancedConnection = false;
                 AreMultiPlayerOpen = false;
-                Network.Connect(tempIPToUse, int.Parse(tempPortToUse), tempPasswordToUse);
+                Network.Connect(tempIPToUse, port, tempPasswordToUse);
 
                 NW_Connecting = true;
             }
@@ -946,10 +945,8 @@ public class MainMenu : MonoBehaviour
 
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {16})), " : "), FullScreenString)))
                 {
-                    // The label is rebuilt before the toggle, and the fullscreen change itself
-                    // takes effect later, so the text can lag one state behind.
-                    SetFullscreenString();
                     Screen.fullScreen = !Screen.fullScreen;
+                    SetFullscreenString();
                 }
 
                 scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(285), GUILayout.Height(225));

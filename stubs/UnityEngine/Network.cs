@@ -148,7 +148,7 @@ namespace UnityEngine
                 listener = new TcpListener(IPAddress.Loopback, listenPort);
                 listener.Start();
             }
-            catch (SocketException e)
+            catch (Exception e)
             {
                 Debug.Log("Failed to initialize network interface. " + e.Message);
                 return NetworkConnectionError.CreateSocketOrThreadFailure;
