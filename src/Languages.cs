@@ -20,7 +20,7 @@ public class Languages : MonoBehaviour
     /// attribute keeps that explicit.
     /// </summary>
     [NonSerialized]
-    public static object[] l = new object[] { new string[] { "Français", "English" }, new string[][] { new string[] { 
+    public static object[] LocalizedStrings = new object[] { new string[] { "Français", "English" }, new string[][] { new string[] { 
         "Menu Principal", "Solo", "Multijoueur", "Options", "Extras", "Quitter", "Retour", "Niveau", "Mode de jeu", "Jouer", 
         "Créer une salle", "Liste de serveurs", "Connexion manuelle", "Option Joueur", "Rafraîchir", "Adresse Ip", "Port", "Mot de passe", "Connexion", "Pseudo", 
         "Créer", "Démarrer la partie", "Meilleur temps", "Classement", "Temps développeur", "Court", "Moyenne", "Longue", "Facile", "Difficile", 
@@ -68,7 +68,7 @@ public class Languages : MonoBehaviour
     /// Elements are typed object, so callers must cast or convert each field themselves.
     /// </summary>
     [NonSerialized]
-    public static object[][] n = new object[][] { new object[] { "Unusual Downtown", "00:12:208", 28, 25 }, new object[] { "Blast Tendency", "00:11:662", 28, 25 }, new object[] { "Elevated Highground", "00:15:682", 28, 25 }, new object[] { "Wanderer Hideout", "00:12:934", 28, 25 } };
+    public static object[][] MapRecords = new object[][] { new object[] { "Unusual Downtown", "00:12:208", 28, 25 }, new object[] { "Blast Tendency", "00:11:662", 28, 25 }, new object[] { "Elevated Highground", "00:15:682", 28, 25 }, new object[] { "Wanderer Hideout", "00:12:934", 28, 25 } };
 
     /// <summary>
     /// Empty body; nothing runs when this component starts.

@@ -160,7 +160,7 @@ public class MainGUI : MonoBehaviour
 	/// </summary>
 	private static object LangText(int section, int index)
 	{
-		object sectionTable = RuntimeServices.GetSlice(((object[])Languages.l)[language], string.Empty, new object[] { section });
+		object sectionTable = RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] { section });
 		return RuntimeServices.GetSlice(sectionTable, string.Empty, new object[] { index });
 	}
 
@@ -542,7 +542,7 @@ public class MainGUI : MonoBehaviour
 				}
 				if (Network.isServer && WantChangeLevel)
 				{
-					object[][] levels = (object[][])Languages.n;
+					object[][] levels = Languages.MapRecords;
 					if (GUILayout.Button("   - " + levels[RuntimeServices.UnboxInt32(CurrentLevelServer)][0] + " [" + RuntimeServices.InvokeBinaryOperator("op_Addition", CurrentLevelServer, 1) + "/" + levels.Length + "]"))
 					{
 						// Cycles through the level table, wrapping to the first entry after the
@@ -759,7 +759,7 @@ public class MainGUI : MonoBehaviour
 				}
 				// The language label is read from table 0 at language minus 1; the button switches
 				// only between languages 1 and 2.
-				if (GUILayout.Button("- " + LangText(0, 34) + " : " + RuntimeServices.GetSlice(((object[])Languages.l)[0], string.Empty, new object[] { language - 1 })))
+				if (GUILayout.Button("- " + LangText(0, 34) + " : " + RuntimeServices.GetSlice(Languages.LocalizedStrings[0], string.Empty, new object[] { language - 1 })))
 				{
 					if (language == 1)
 					{
@@ -852,7 +852,7 @@ public class MainGUI : MonoBehaviour
 			GUILayout.Label(RuntimeServices.op_Addition("SinaRun 2 | ", LockedEndTime), MyMainTitleStyle, GUILayout.Height(25f));
 			GUILayout.Label("—————————————", MyMainTitleStyle, GUILayout.Height(35f));
 			GUILayout.Label("- " + LangText(0, 22) + " : " + TempTime);
-			GUILayout.Label("- " + LangText(0, 24) + " : " + ((object[][])Languages.n)[Application.loadedLevel - 1][1]);
+			GUILayout.Label("- " + LangText(0, 24) + " : " + Languages.MapRecords[Application.loadedLevel - 1][1]);
 			if (GUILayout.Button("- " + LangText(1, 7)))
 			{
 				// Clearing the end flag before OnPaused lets that call run its offline flip of the
@@ -886,7 +886,7 @@ public class MainGUI : MonoBehaviour
 			}
 			if (Network.isServer && WantChangeLevel)
 			{
-				object[][] levels = (object[][])Languages.n;
+				object[][] levels = Languages.MapRecords;
 				if (GUILayout.Button("   - " + levels[RuntimeServices.UnboxInt32(CurrentLevelServer)][0] + " [" + RuntimeServices.InvokeBinaryOperator("op_Addition", CurrentLevelServer, 1) + "/" + levels.Length + "]"))
 				{
 					CurrentLevelServer = RuntimeServices.InvokeBinaryOperator("op_Addition", CurrentLevelServer, 1);

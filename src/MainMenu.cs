@@ -210,7 +210,7 @@ public class MainMenu : MonoBehaviour
     // NETWORKING
     public virtual void OnServerInitialized()
     {
-        ((NetworkMainMenuChat)GetComponent("NetworkMainMenuChat")).ApplyGlobalChatText((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {3}), string.Empty, new object[] {1}), typeof(string)));
+        ((NetworkMainMenuChat)GetComponent("NetworkMainMenuChat")).ApplyGlobalChatText((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {3}), string.Empty, new object[] {1}), typeof(string)));
     }
 
     public virtual void OnPlayerConnected(NetworkPlayer player)
@@ -231,7 +231,7 @@ public class MainMenu : MonoBehaviour
         NW_Connecting = false;
 
         // Update Chat
-        ((NetworkMainMenuChat)GetComponent("NetworkMainMenuChat")).ApplyGlobalChatText((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {3}), string.Empty, new object[] {1}), typeof(string)));
+        ((NetworkMainMenuChat)GetComponent("NetworkMainMenuChat")).ApplyGlobalChatText((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {3}), string.Empty, new object[] {1}), typeof(string)));
         GetComponent("NetworkMainMenuChat").networkView.RPC("TellEveryoneMyName", RPCMode.All, PlayerPrefs.GetString("Nickname"));
     }
 
@@ -375,13 +375,13 @@ public class MainMenu : MonoBehaviour
 
         // Any antiAliasing value other than 0, 2, 4 or 8 leaves the previous string unchanged.
         if(_Temp == 0)
-            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
+            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
         else if(_Temp == 2)
-            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {11}), typeof(string));
+            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {11}), typeof(string));
         else if(_Temp == 4)
-            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {12}), typeof(string));
+            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {12}), typeof(string));
         else if(_Temp == 8)
-            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {13}), typeof(string));
+            AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {13}), typeof(string));
 
     }
 
@@ -390,19 +390,19 @@ public class MainMenu : MonoBehaviour
         int _Temp = QualitySettings.vSyncCount;
 
         if(_Temp == 0)
-            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
+            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
         else if(_Temp == 1)
-            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {14}), typeof(string));
+            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {14}), typeof(string));
         else if(_Temp == 2)
-            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {15}), typeof(string));
+            VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {15}), typeof(string));
     }
 
     public virtual void SetFullscreenString()
     {
         if(Screen.fullScreen == true)
-            FullScreenString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {5}), typeof(string));
+            FullScreenString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {5}), typeof(string));
         else
-            FullScreenString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
+            FullScreenString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
     }
 
     public virtual void SetMotionBlurString()
@@ -462,7 +462,7 @@ public class MainMenu : MonoBehaviour
             {
                 // A key already used by another action is refused: the slot shows a localized
                 // notice and waiting for input stays on, so the player can press another key.
-                StringInput[mnli] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {37}), typeof(string));
+                StringInput[mnli] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {37}), typeof(string));
                 return;
             }
         }
@@ -506,42 +506,42 @@ public class MainMenu : MonoBehaviour
 
         GUI.BeginGroup(new Rect(50, 0, Screen.width, Screen.height));
 
-        GUILayout.Label(RuntimeServices.op_Addition("SinaRun 2 | ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {0})), MyMainTitleStyle, GUILayout.Height(25));
+        GUILayout.Label(RuntimeServices.op_Addition("SinaRun 2 | ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {0})), MyMainTitleStyle, GUILayout.Height(25));
         GUILayout.Label("—————————————", MyMainTitleStyle, GUILayout.Height(35));
 
         // The root menu appears only when no submenu, connection, error or credits screen is open
         // and the peer is disconnected.
         if(!AreOptionsOpen && !AreSinglePlayerOpen && !AreMultiPlayerOpen && Network.peerType == NetworkPeerType.Disconnected && !NW_Connecting && !NW_ConnectError && !NW_DisconnectedFromServer && !AreCreditsOpen)
         {
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {1}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {1}))))
             {
                 AreSinglePlayerOpen = true;
                 AreExtrasOpen = false;
             }
 
-            if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {2})), " (WIP)")))
+            if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {2})), " (WIP)")))
             {
                 AreMultiPlayerOpen = true;
                 AreExtrasOpen = false;
             }
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
             {
                 AreOptionsOpen = true;
                 AreExtrasOpen = false;
             }
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {4}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {4}))))
                 AreExtrasOpen = !AreExtrasOpen;
 
             if(AreExtrasOpen)
             {
                 GUI.enabled = false;
-                if(GUILayout.Button(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {39}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {39}))))
                     print("Soon!");
                 GUI.enabled = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {40}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {40}))))
                 {
                     // The credits always show preset 0.
                     if(ActualLevelChoice != 0)
@@ -551,18 +551,18 @@ public class MainMenu : MonoBehaviour
                 }
             }
 
-            if(!Application.isEditor && !Application.isWebPlayer && GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {5}))))
+            if(!Application.isEditor && !Application.isWebPlayer && GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {5}))))
                 Application.Quit();
         }
 
         if(AreSinglePlayerOpen == true)
         {
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {9}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {9}))))
                 Application.LoadLevel(Regex.Replace(MyLevelName[ActualLevelChoice], @"( )+", ""));
 
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "));
             GUILayout.Space(10);
 
             if(GUILayout.Button(MyLevelName[ActualLevelChoice]))
@@ -580,23 +580,23 @@ public class MainMenu : MonoBehaviour
 
             // The best time is stored under the space-free level name followed by "Time"; a
             // missing key reads 0 and shows "00:00:000".
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {22})), " : "), SimpleTimeConverter(PlayerPrefs.GetFloat(RuntimeServices.op_Addition(Regex.Replace(MyLevelName[ActualLevelChoice], @"( )+", ""), "Time")))));
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {32})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {((object[][])(Languages.n))[ActualLevelChoice][2]})));
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {33})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {((object[][])(Languages.n))[ActualLevelChoice][3]})));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {22})), " : "), SimpleTimeConverter(PlayerPrefs.GetFloat(RuntimeServices.op_Addition(Regex.Replace(MyLevelName[ActualLevelChoice], @"( )+", ""), "Time")))));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {32})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {Languages.MapRecords[ActualLevelChoice][2]})));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("   - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {33})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {Languages.MapRecords[ActualLevelChoice][3]})));
 
             GUI.enabled = false;
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {8}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {8}))))
                 AreSinglePlayerOpen = false;
             GUI.enabled = true;
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
                 AreSinglePlayerOpen = false;
         }
 
         if(NW_Connecting == true)
         {
-            GUILayout.Label(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {35})));
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {43}))))
+            GUILayout.Label(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {35})));
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {43}))))
             {
                 NW_Connecting = false;
                 Network.Disconnect();
@@ -606,38 +606,38 @@ public class MainMenu : MonoBehaviour
 
         if(NW_ConnectError == true)
         {
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {36})), " : "), NW_ConnectErrorString));
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {36})), " : "), NW_ConnectErrorString));
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
                 NW_ConnectError = false;
         }
 
         if(NW_DisconnectedFromServer == true)
         {
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {36})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {37})));
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {36})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {37})));
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {6}))))
                 NW_DisconnectedFromServer = false;
         }
 
         if(AreMultiPlayerOpen == true && AreServerList == false && AreAdvancedConnection == false && ArePlayerOptions == false && AreHosting == false)
         {
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {10}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {10}))))
                 AreHosting = true;
 
             GUI.enabled = false;
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {11}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {11}))))
             {
                 MasterServer.RequestHostList("SinaRun2");
                 AreServerList = true;
             }
             GUI.enabled = true;
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {12}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {12}))))
                 AreAdvancedConnection = true;
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
                 ArePlayerOptions = true;
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 AreMultiPlayerOpen = false;
         }
 
@@ -647,7 +647,7 @@ public class MainMenu : MonoBehaviour
             // button without effect.
             tempPortToUse = Regex.Replace(tempPortToUse, @"[^0-9]", "");
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {20}))) && int.TryParse(tempPortToUse, out int port))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {20}))) && int.TryParse(tempPortToUse, out int port))
             {
                 Network.incomingPassword = tempPasswordToUse;
                 Network.InitializeSecurity();
@@ -660,19 +660,19 @@ public class MainMenu : MonoBehaviour
 
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {16})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {16})), " : "));
             tempPortToUse = GUILayout.TextField(tempPortToUse, 5, GUILayout.MinWidth(115));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {17})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {17})), " : "));
             tempPasswordToUse = GUILayout.TextField(tempPasswordToUse, 32, GUILayout.MinWidth(275));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 AreHosting = false;
         }
 
@@ -680,12 +680,12 @@ public class MainMenu : MonoBehaviour
         {
             if(Network.isServer && ArePlayerOptions == false && AreOptionsOpen == false)
             {
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {21}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {21}))))
                     ((NetworkManager)NetworkLoader.GetComponent("NetworkManager")).SimpleLevelLoad(Regex.Replace(MyLevelName[ActualLevelChoice], @"( )+", ""));
 
                 GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
                 GUILayout.BeginHorizontal();
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "));
                 GUILayout.Space(10);
 
                 if(GUILayout.Button(MyLevelName[ActualLevelChoice]))
@@ -705,17 +705,17 @@ public class MainMenu : MonoBehaviour
 
 
                 GUI.enabled = false;
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {8}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {8}))))
                     AreAdvancedConnection = true;
                 GUI.enabled = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
                     AreOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
                     ArePlayerOptions = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     Network.Disconnect();
                     // The chat entries are cleared on leaving so that the next session starts
@@ -728,15 +728,15 @@ public class MainMenu : MonoBehaviour
 
             if(Network.isClient && ArePlayerOptions == false && AreOptionsOpen == false)
             {
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "), MyLevelName[ActualLevelChoice]));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {7})), " : "), MyLevelName[ActualLevelChoice]));
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {3}))))
                     AreOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {13}))))
                     ArePlayerOptions = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     Network.Disconnect();
                     NetworkMainMenuChat.entries.Clear();
@@ -767,10 +767,10 @@ public class MainMenu : MonoBehaviour
             GUI.EndGroup();
             GUI.EndScrollView();
 
-            if(GUI.Button(new Rect(20, 420, 310, 40), RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {14}))))
+            if(GUI.Button(new Rect(20, 420, 310, 40), RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {14}))))
                 MasterServer.RequestHostList("SinaRun2");
 
-            if(GUI.Button(new Rect(20, 470, 310, 40), RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUI.Button(new Rect(20, 470, 310, 40), RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 AreServerList = false;
         }
 
@@ -780,7 +780,7 @@ public class MainMenu : MonoBehaviour
             tempIPToUse = Regex.Replace(tempIPToUse, @"( )+", "");
             tempPortToUse = Regex.Replace(tempPortToUse, @"[^0-9]", "");
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {18}))) && int.TryParse(tempPortToUse, out int port))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {18}))) && int.TryParse(tempPortToUse, out int port))
             {
                 AreAdvancedConnection = false;
                 AreMultiPlayerOpen = false;
@@ -791,26 +791,26 @@ public class MainMenu : MonoBehaviour
 
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {15})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {15})), " : "));
             tempIPToUse = GUILayout.TextField(tempIPToUse, 50, GUILayout.MinWidth(255));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
             GUI.BeginGroup(new Rect(0, 0, 365, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {16})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {16})), " : "));
             tempPortToUse = GUILayout.TextField(tempPortToUse, 5, GUILayout.MinWidth(115));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {17})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {17})), " : "));
             tempPasswordToUse = GUILayout.TextField(tempPasswordToUse, 32, GUILayout.MinWidth(275));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 AreAdvancedConnection = false;
         }
 
@@ -818,12 +818,12 @@ public class MainMenu : MonoBehaviour
         {
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
             GUILayout.BeginHorizontal();
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {19})), " : "));
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {19})), " : "));
             TempPlayerName = GUILayout.TextField(TempPlayerName, 22, GUILayout.MinWidth(275));
             GUILayout.EndHorizontal();
             GUI.EndGroup();
 
-            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
             {
                 ArePlayerOptions = false;
                 PlayerNickName = TempPlayerName;
@@ -838,31 +838,31 @@ public class MainMenu : MonoBehaviour
         {
             if(AreVideoOptionsOpen == false && AreAudioOptionsOpen == false && AreGameOptionsOpen == false && AreInputOptionsOpen == false)
             {
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {1}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {1}))))
                 {
                     ResetOptionsMenu();
                     AreVideoOptionsOpen = true;
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {2}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {2}))))
                 {
                     ResetOptionsMenu();
                     AreAudioOptionsOpen = true;
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {3}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {3}))))
                 {
                     ResetOptionsMenu();
                     AreGameOptionsOpen = true;
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {4}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {4}))))
                 {
                     ResetOptionsMenu();
                     AreInputOptionsOpen = true;
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     ResetOptionsMenu();
                     AreOptionsOpen = false;
@@ -874,10 +874,10 @@ public class MainMenu : MonoBehaviour
 
             if(AreVideoOptionsOpen == true && AreResolutionsOptionsOpen == false && AreEffectOptionsOpen == false)
             {
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {7})), " : "), Screen.width), "x"), Screen.height)))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {7})), " : "), Screen.width), "x"), Screen.height)))
                     AreResolutionsOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {8})), " : "), AntiAliasingString)))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {8})), " : "), AntiAliasingString)))
                 {
                     if(QualitySettings.antiAliasing == 0)
                         QualitySettings.antiAliasing = 2;
@@ -890,10 +890,10 @@ public class MainMenu : MonoBehaviour
                     SetAntialiasingString();
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {9}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {9}))))
                     AreEffectOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {10})), " : "), VSyncString)))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {10})), " : "), VSyncString)))
                 {
                     if(QualitySettings.vSyncCount == 0)
                         QualitySettings.vSyncCount = 1;
@@ -904,7 +904,7 @@ public class MainMenu : MonoBehaviour
                     SetVSyncString();
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreVideoOptionsOpen = false;
                     SavePlayerPrefs();
@@ -913,25 +913,25 @@ public class MainMenu : MonoBehaviour
 
             if(AreVideoOptionsOpen == true && AreEffectOptionsOpen == true)
             {
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {18})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[0])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {18})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[0])}))))
                     LocalEffectArray[0] = !LocalEffectArray[0];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {39})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[2])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {39})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[2])}))))
                     LocalEffectArray[2] = !LocalEffectArray[2];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {38})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[1])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {38})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[1])}))))
                     LocalEffectArray[1] = !LocalEffectArray[1];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {40})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[3])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {40})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[3])}))))
                     LocalEffectArray[3] = !LocalEffectArray[3];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {41})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[4])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {41})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[4])}))))
                     LocalEffectArray[4] = !LocalEffectArray[4];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {42})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[5])}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {42})), " : "), RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {4}), string.Empty, new object[] {DumbBoolToInt(LocalEffectArray[5])}))))
                     LocalEffectArray[5] = !LocalEffectArray[5];
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreEffectOptionsOpen = false;
                     SavePlayerPrefs();
@@ -940,10 +940,10 @@ public class MainMenu : MonoBehaviour
 
             if(AreVideoOptionsOpen == true && AreResolutionsOptionsOpen == true)
             {
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {7})), " : "), Screen.width), "x"), Screen.height)))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {7})), " : "), Screen.width), "x"), Screen.height)))
                     AreResolutionsOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {16})), " : "), FullScreenString)))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {16})), " : "), FullScreenString)))
                 {
                     Screen.fullScreen = !Screen.fullScreen;
                     SetFullscreenString();
@@ -961,7 +961,7 @@ public class MainMenu : MonoBehaviour
                     SelResolutionInt = -1;
                 }
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreResolutionsOptionsOpen = false;
                     SavePlayerPrefs();
@@ -970,14 +970,14 @@ public class MainMenu : MonoBehaviour
 
             if(AreAudioOptionsOpen == true)
             {
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {19})), " : "), hAudioVolumeSlider));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {19})), " : "), hAudioVolumeSlider));
                 hAudioVolumeSlider = GUILayout.HorizontalSlider(hAudioVolumeSlider, 0f, 1f, GUILayout.Width(450));
 
                 // Volume is rounded to two decimals, e.g. 0.256 becomes 0.26.
                 hAudioVolumeSlider = Mathf.Round(hAudioVolumeSlider * 100f) / 100f;
                 PlayerPrefs.SetFloat("MainVolume", hAudioVolumeSlider);
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreAudioOptionsOpen = false;
                     SavePlayerPrefs();
@@ -991,14 +991,14 @@ public class MainMenu : MonoBehaviour
                 if(hFieldOVSlider < 50 || hFieldOVSlider > 110)
                     hFieldOVSlider = 65;
 
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {21})), " : "), hFieldOVSlider));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {21})), " : "), hFieldOVSlider));
                 hFieldOVSlider = Mathf.RoundToInt(GUILayout.HorizontalSlider(hFieldOVSlider, 50, 110, GUILayout.Width(450)));
                 // This key differs from "FOView", which SavePlayerPrefs writes.
                 PlayerPrefs.SetInt("FieldOFView", hFieldOVSlider);
 
                 // Only languages 1 and 2 are toggled; the label reads entry language-1 of table 0,
                 // so language must be at least 1.
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {0}), string.Empty, new object[] {34})), " : "), RuntimeServices.GetSlice(((object[])(Languages.l))[0], string.Empty, new object[] {(language - 1)}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {0}), string.Empty, new object[] {34})), " : "), RuntimeServices.GetSlice(Languages.LocalizedStrings[0], string.Empty, new object[] {(language - 1)}))))
                     if(language == 1)
                         language = 2;
                     else
@@ -1007,7 +1007,7 @@ public class MainMenu : MonoBehaviour
                 PlayerPrefs.SetInt("Language", language);
 
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreGameOptionsOpen = false;
                     SavePlayerPrefs();
@@ -1016,20 +1016,20 @@ public class MainMenu : MonoBehaviour
 
             if(AreInputOptionsOpen == true && AreAdvancedInputOptionsOpen == false)
             {
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {22})), " : "), hXSens));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {22})), " : "), hXSens));
                 // The cast truncates, so the sensitivity is a whole number from 1 to 10.
                 hXSens = (int)(GUILayout.HorizontalSlider(hXSens, 1, 10, GUILayout.Width(450)));
 
-                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {23})), " : "), hYSens));
+                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {23})), " : "), hYSens));
                 hYSens = (int)(GUILayout.HorizontalSlider(hYSens, 1, 10, GUILayout.Width(450)));
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {24}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {24}))))
                     hYSens = hXSens;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {25}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {25}))))
                     AreAdvancedInputOptionsOpen = true;
 
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                 {
                     AreInputOptionsOpen = false;
                     SavePlayerPrefs();
@@ -1054,72 +1054,72 @@ public class MainMenu : MonoBehaviour
                 // (mnli) cannot change halfway through a capture.
                 if(AreWeWaitingForInput == true)
                     GUI.enabled = false;
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {26})), " : "), StringInput[0])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {26})), " : "), StringInput[0])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 0;
-                    StringInput[0] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[0] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {27})), " : "), StringInput[1])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {27})), " : "), StringInput[1])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 1;
-                    StringInput[1] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[1] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {28})), " : "), StringInput[2])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {28})), " : "), StringInput[2])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 2;
-                    StringInput[2] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[2] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {29})), " : "), StringInput[3])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {29})), " : "), StringInput[3])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 3;
-                    StringInput[3] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[3] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {30})), " : "), StringInput[4])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {30})), " : "), StringInput[4])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 4;
-                    StringInput[4] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[4] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {31})), " : "), StringInput[5])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {31})), " : "), StringInput[5])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 5;
-                    StringInput[5] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[5] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {32})), " : "), StringInput[6])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {32})), " : "), StringInput[6])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 6;
-                    StringInput[6] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[6] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {33})), " : "), StringInput[7])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {33})), " : "), StringInput[7])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 7;
-                    StringInput[7] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[7] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {34})), " : "), StringInput[8])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {34})), " : "), StringInput[8])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 8;
-                    StringInput[8] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[8] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
-                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {35})), " : "), StringInput[9])))
+                if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {35})), " : "), StringInput[9])))
                 {
                     AreWeWaitingForInput = true;
                     mnli = 9;
-                    StringInput[9] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
+                    StringInput[9] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(AreWeWaitingForInput == true)
                     GUI.enabled = true;
 
                 if(AreWeWaitingForInput == true)
                 {
-                    if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {43}))))
+                    if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {43}))))
                     {
                         AreWeWaitingForInput = false;
                         // Cancelling reloads the labels from preferences, which replaces the
@@ -1129,7 +1129,7 @@ public class MainMenu : MonoBehaviour
                 }
                 else
                 {
-                    if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+                    if(GUILayout.Button(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
                         AreAdvancedInputOptionsOpen = false;
                 }
             }
@@ -1137,9 +1137,9 @@ public class MainMenu : MonoBehaviour
 
         if(AreCreditsOpen == true)
         {
-            GUILayout.Box((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {5}), string.Empty, new object[] {0}), typeof(string)));
+            GUILayout.Box((string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {5}), string.Empty, new object[] {0}), typeof(string)));
 
-            if(GUILayout.Button(RuntimeServices.op_Addition(" - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(((object[])(Languages.l))[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
+            if(GUILayout.Button(RuntimeServices.op_Addition(" - ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {0}))))
             {
                 AreCreditsOpen = false;
                 AreExtrasOpen = true;

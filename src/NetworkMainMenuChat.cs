@@ -15,7 +15,7 @@ public class NetworkMainMenuChat : MonoBehaviour
 
     private static string ServerText(int index)
     {
-        return ((string[][])Languages.l[MainMenu.language])[3][index];
+        return ((string[][])Languages.LocalizedStrings[MainMenu.language])[3][index];
     }
 
     [RPC]
