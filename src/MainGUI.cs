@@ -104,7 +104,7 @@ public class MainGUI : MonoBehaviour
 
 	private string[] StringInput;
 
-	private int mnli;
+	private int LockInputIndex;
 
 	private bool NW_DisconnectedFromServer;
 
@@ -145,7 +145,7 @@ public class MainGUI : MonoBehaviour
 		hFieldOVSlider = 80;
 		hXSens = 2;
 		hYSens = 2;
-		mnli = -1;
+		LockInputIndex = -1;
 		fpstext = "0";
 		updateRate = 3f;
 		LocalEffectArray = new bool[6] { false, true, true, true, true, true };
@@ -429,13 +429,13 @@ public class MainGUI : MonoBehaviour
 		{
 			if (text == LockInputArray[i])
 			{
-				StringInput[mnli] = LangString(2, 37);
+				StringInput[LockInputIndex] = LangString(2, 37);
 				return;
 			}
 		}
 		// The new binding is saved immediately, then both arrays are reread so they hold separate
 		// copies again.
-		LockInputArray[mnli] = text;
+		LockInputArray[LockInputIndex] = text;
 		PlayerPrefsX.SetStringArray("InputArray", LockInputArray);
 		LockInputArray = PlayerPrefsX.GetStringArray("InputArray");
 		StringInput = PlayerPrefsX.GetStringArray("InputArray");
@@ -823,7 +823,7 @@ public class MainGUI : MonoBehaviour
 					if (GUILayout.Button("- " + LangText(2, 26 + i) + " : " + StringInput[i]))
 					{
 						AreWeWaitingForInput = true;
-						mnli = i;
+						LockInputIndex = i;
 						StringInput[i] = LangString(2, 36);
 					}
 				}

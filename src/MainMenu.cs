@@ -91,7 +91,7 @@ public class MainMenu : MonoBehaviour
     // OPTIONS - INPUTS
     private bool AreWeWaitingForInput = false;
     private string[] StringInput;
-    private int mnli = -1;
+    private int LockInputIndex = -1;
     // EXTRAS
     private bool AreExtrasOpen = false;
     private bool AreCreditsOpen = false;
@@ -345,16 +345,12 @@ public class MainMenu : MonoBehaviour
 
     public virtual string SimpleTimeConverter(float mytime)
     {
-        int temp1;
-        int temp2;
-        int temp3;
-
         // Minutes, seconds and milliseconds from seconds: 125.678 gives "02:05:678". Minutes are
         // not capped at 59 and can take more than two digits.
-        temp1 = (int)(mytime / 60);
-        temp2 = (int)(mytime % 60);
-        temp3 = (int)(mytime * 1000 % 1000);
-        return string.Format("{0:00}:{1:00}:{2:000}", temp1, temp2, temp3);
+        int minutes = (int)(mytime / 60);
+        int seconds = (int)(mytime % 60);
+        int milliseconds = (int)(mytime * 1000 % 1000);
+        return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliseconds);
     }
 
     public virtual void ResetOptionsMenu()
@@ -371,29 +367,29 @@ public class MainMenu : MonoBehaviour
 
     public virtual void SetAntialiasingString()
     {
-        int _Temp = QualitySettings.antiAliasing;
+        int antiAliasing = QualitySettings.antiAliasing;
 
         // Any antiAliasing value other than 0, 2, 4 or 8 leaves the previous string unchanged.
-        if(_Temp == 0)
+        if(antiAliasing == 0)
             AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
-        else if(_Temp == 2)
+        else if(antiAliasing == 2)
             AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {11}), typeof(string));
-        else if(_Temp == 4)
+        else if(antiAliasing == 4)
             AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {12}), typeof(string));
-        else if(_Temp == 8)
+        else if(antiAliasing == 8)
             AntiAliasingString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {13}), typeof(string));
 
     }
 
     public virtual void SetVSyncString()
     {
-        int _Temp = QualitySettings.vSyncCount;
+        int vSyncCount = QualitySettings.vSyncCount;
 
-        if(_Temp == 0)
+        if(vSyncCount == 0)
             VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {6}), typeof(string));
-        else if(_Temp == 1)
+        else if(vSyncCount == 1)
             VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {14}), typeof(string));
-        else if(_Temp == 2)
+        else if(vSyncCount == 2)
             VSyncString = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {15}), typeof(string));
     }
 
@@ -415,37 +411,37 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public virtual void SetResAccordingToSel()
     {
-        int num = SelResolutionInt;
+        int selection = SelResolutionInt;
 
-        if(num == 0)
+        if(selection == 0)
         {
             Screen.SetResolution(1920, 1200, Screen.fullScreen);
         }
-        else if(num == 1)
+        else if(selection == 1)
         {
             Screen.SetResolution(1920, 1080, Screen.fullScreen);
         }
-        else if(num == 2)
+        else if(selection == 2)
         {
             Screen.SetResolution(1600, 900, Screen.fullScreen);
         }
-        else if(num == 3)
+        else if(selection == 3)
         {
             Screen.SetResolution(1440, 900, Screen.fullScreen);
         }
-        else if(num == 4)
+        else if(selection == 4)
         {
             Screen.SetResolution(1366, 768, Screen.fullScreen);
         }
-        else if(num == 5)
+        else if(selection == 5)
         {
             Screen.SetResolution(1280, 800, Screen.fullScreen);
         }
-        else if(num == 6)
+        else if(selection == 6)
         {
             Screen.SetResolution(1280, 720, Screen.fullScreen);
         }
-        else if(num == 7)
+        else if(selection == 7)
         {
             Screen.SetResolution(1024, 768, Screen.fullScreen);
         }
@@ -453,24 +449,23 @@ public class MainMenu : MonoBehaviour
 
     public virtual void onKeyDown(object incomingKey)
     {
-        var str = incomingKey.ToString();
-        int num2;
+        var text = incomingKey.ToString();
         // Every bound key is checked for clashes.
-        for(num2 = 0; num2 < LockInputArray.Length; num2++)
+        for(int i = 0; i < LockInputArray.Length; i++)
         {
-            if(str == LockInputArray[num2])
+            if(text == LockInputArray[i])
             {
                 // A key already used by another action is refused: the slot shows a localized
                 // notice and waiting for input stays on, so the player can press another key.
-                StringInput[mnli] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {37}), typeof(string));
+                StringInput[LockInputIndex] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {37}), typeof(string));
                 return;
             }
         }
 
-        // mnli is set by the rebind buttons before AreWeWaitingForInput is raised; with its
+        // LockInputIndex is set by the rebind buttons before AreWeWaitingForInput is raised; with its
         // initial value of -1 this index would be out of range, so onKeyDown must only run after a
         // button has chosen a slot.
-        LockInputArray[mnli] = str;
+        LockInputArray[LockInputIndex] = text;
         // The array is written to preferences and read straight back, so LockInputArray and
         // StringInput both hold what was stored rather than sharing one array.
         PlayerPrefsX.SetStringArray("InputArray", LockInputArray);
@@ -750,15 +745,14 @@ public class MainMenu : MonoBehaviour
             scrollPosition = GUI.BeginScrollView(new Rect(0, 120, 500, 300), scrollPosition, new Rect(0, 0, 285, 400), false, true);
             GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
 
-            HostData[] _TempData = MasterServer.PollHostList();
-            foreach(var HostData1 in _TempData)
+            foreach(var host in MasterServer.PollHostList())
             {
                 GUILayout.BeginHorizontal();
 
-                var _Name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(HostData1.gameName, " | "), HostData1.connectedPlayers), " / "), HostData1.playerLimit);
-                if(GUILayout.Button(RuntimeServices.op_Addition("- ", _Name), MyServerListStyle))
+                var hostLabel = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(host.gameName, " | "), host.connectedPlayers), " / "), host.playerLimit);
+                if(GUILayout.Button(RuntimeServices.op_Addition("- ", hostLabel), MyServerListStyle))
                 {
-                    Network.Connect(HostData1);
+                    Network.Connect(host);
                     NW_Connecting = true;
                 }
                 GUILayout.EndHorizontal();
@@ -1051,67 +1045,67 @@ public class MainMenu : MonoBehaviour
                 }
 
                 // While waiting for a key, every rebind button is disabled so the target slot
-                // (mnli) cannot change halfway through a capture.
+                // (LockInputIndex) cannot change halfway through a capture.
                 if(AreWeWaitingForInput == true)
                     GUI.enabled = false;
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {26})), " : "), StringInput[0])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 0;
+                    LockInputIndex = 0;
                     StringInput[0] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {27})), " : "), StringInput[1])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 1;
+                    LockInputIndex = 1;
                     StringInput[1] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {28})), " : "), StringInput[2])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 2;
+                    LockInputIndex = 2;
                     StringInput[2] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {29})), " : "), StringInput[3])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 3;
+                    LockInputIndex = 3;
                     StringInput[3] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {30})), " : "), StringInput[4])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 4;
+                    LockInputIndex = 4;
                     StringInput[4] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {31})), " : "), StringInput[5])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 5;
+                    LockInputIndex = 5;
                     StringInput[5] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {32})), " : "), StringInput[6])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 6;
+                    LockInputIndex = 6;
                     StringInput[6] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {33})), " : "), StringInput[7])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 7;
+                    LockInputIndex = 7;
                     StringInput[7] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {34})), " : "), StringInput[8])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 8;
+                    LockInputIndex = 8;
                     StringInput[8] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("- ", RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {35})), " : "), StringInput[9])))
                 {
                     AreWeWaitingForInput = true;
-                    mnli = 9;
+                    LockInputIndex = 9;
                     StringInput[9] = (string)RuntimeServices.Coerce(RuntimeServices.GetSlice(RuntimeServices.GetSlice(Languages.LocalizedStrings[language], string.Empty, new object[] {2}), string.Empty, new object[] {36}), typeof(string));
                 }
                 if(AreWeWaitingForInput == true)
