@@ -29,8 +29,8 @@ public class AdditionalPlayerInput : MonoBehaviour
     private object defPos;
     private object defRot;
     private object defCameraRot;
-    private int maxSpeed;
-    private bool minSpeed;
+    private int lowestSpeed;
+    private bool passedThousand;
     [NonSerialized]
     public float changeIncrement;
     private bool LockedStart;
@@ -62,8 +62,8 @@ public class AdditionalPlayerInput : MonoBehaviour
         // position-only reset keeps all three.
         if (!OnlyPosition)
         {
-            this.minSpeed = false;
-            this.maxSpeed = 0;
+            this.passedThousand = false;
+            this.lowestSpeed = 0;
             this.numDeaths++;
             RuntimeServices.SetProperty(this.mainGUI, "DeathText", this.numDeaths);
             this.guiTime = 0f;
@@ -73,7 +73,6 @@ public class AdditionalPlayerInput : MonoBehaviour
     }
     public virtual void Update()
     {
-        bool alwaysTrue = true;
         if (!this.LockedStart)
         {
             this.guiTime += Time.deltaTime;
@@ -89,28 +88,28 @@ public class AdditionalPlayerInput : MonoBehaviour
         int speedReading = this.horizontalSpeed * 10 * 6;
         // Until the readout first passes 1000, the recorded value simply follows the current
         // reading.
-        if (speedReading < 1000 && !this.minSpeed)
+        if (speedReading < 1000 && !this.passedThousand)
         {
-            this.maxSpeed = speedReading;
+            this.lowestSpeed = speedReading;
         }
         if (speedReading > 1000)
         {
-            this.minSpeed = true;
+            this.passedThousand = true;
         }
         // Once 1000 has been passed, the record only moves down, keeping the lowest reading below
         // 1000. A full reset clears it.
-        if (speedReading < 1000 && this.minSpeed == alwaysTrue && speedReading < this.maxSpeed)
+        if (speedReading < 1000 && this.passedThousand && speedReading < this.lowestSpeed)
         {
-            this.maxSpeed = speedReading;
+            this.lowestSpeed = speedReading;
         }
         RuntimeServices.SetProperty(this.mainGUI, "RawTime", this.guiTime);
         RuntimeServices.SetProperty(this.mainGUI, "TimeText", this.textTime);
         RuntimeServices.SetProperty(this.mainGUI, "HorizontalSpeed", this.horizontalSpeed * 10 * 6);
-        RuntimeServices.SetProperty(this.mainGUI, "MinSpeed", this.maxSpeed.ToString("000"));
+        RuntimeServices.SetProperty(this.mainGUI, "MinSpeed", this.lowestSpeed.ToString("000"));
         // The run timer starts on the first key that is not one of lock keys 6–8 and not the left
         // mouse button, and only while not paused and the multiplayer round has not ended. Key 6
         // is excluded so the reset key cannot also start the run.
-        if (Input.anyKey && this.LockedStart == alwaysTrue && !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mainGUI, "IsPauseEnabled")) && !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mainGUI, "IsItEndedMP")) && !RuntimeServices.ToBool(UnityRuntimeServices.Invoke(typeof(Input), "GetKey", new object[]
+        if (Input.anyKey && this.LockedStart && !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mainGUI, "IsPauseEnabled")) && !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mainGUI, "IsItEndedMP")) && !RuntimeServices.ToBool(UnityRuntimeServices.Invoke(typeof(Input), "GetKey", new object[]
         {
             Enum.Parse(typeof(KeyCode), MainGUI.LockInputArray[6])
         }, typeof(MonoBehaviour))) && !RuntimeServices.ToBool(UnityRuntimeServices.Invoke(typeof(Input), "GetKey", new object[]
@@ -174,7 +173,7 @@ public class AudioManagerScript : MonoBehaviour
     }
     public virtual void Update()
     {
-        (((Component)this).audio).volume = PlayerPrefs.GetFloat("MainVolume");
+        this.audio.volume = PlayerPrefs.GetFloat("MainVolume");
     }
     public virtual void Main()
     {
@@ -189,10 +188,9 @@ public class CameraInvert : MonoBehaviour
     }
     public virtual void OnPreCull()
     {
-        ((Component)this).camera.ResetWorldToCameraMatrix();
-        ((Component)this).camera.ResetProjectionMatrix();
-        Camera cam = ((Component)this).camera;
-        cam.projectionMatrix = cam.projectionMatrix * Matrix4x4.Scale(new Vector3(-1f, 1f, 1f));
+        this.camera.ResetWorldToCameraMatrix();
+        this.camera.ResetProjectionMatrix();
+        this.camera.projectionMatrix = this.camera.projectionMatrix * Matrix4x4.Scale(new Vector3(-1f, 1f, 1f));
     }
     public virtual void OnPreRender()
     {
@@ -230,9 +228,9 @@ public class DeathBox : MonoBehaviour
     }
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (((Component)other).gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
-            ((AdditionalPlayerInput)((Component)other).gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(false);
+            ((AdditionalPlayerInput)other.gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(false);
         }
     }
     public virtual void Main()
@@ -248,7 +246,7 @@ public class EndDoorSPMP : MonoBehaviour
     [RPC]
     public virtual void TellEveryoneIWon(string nickname)
     {
-        (((Component)Camera.main).gameObject).SendMessage("OnMPLevelEnded", nickname);
+        Camera.main.gameObject.SendMessage("OnMPLevelEnded", nickname);
     }
     public virtual void OnTriggerEnter(Collider other)
     {
@@ -256,23 +254,23 @@ public class EndDoorSPMP : MonoBehaviour
         // Player-tagged one is moved back.
         if (Network.peerType == NetworkPeerType.Disconnected)
         {
-            (((Component)Camera.main).gameObject).SendMessage("OnSPLevelEnded");
-            if (((Component)other).gameObject.tag == "Player")
+            Camera.main.gameObject.SendMessage("OnSPLevelEnded");
+            if (other.gameObject.tag == "Player")
             {
-                ((AdditionalPlayerInput)((Component)other).gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(true);
+                ((AdditionalPlayerInput)other.gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(true);
             }
         }
         else
         {
             // Only the peer that owns the player broadcasts. A buffered RPC also reaches peers
             // that join later.
-            if (((Component)other).networkView.isMine)
+            if (other.networkView.isMine)
             {
-                ((Component)this).networkView.RPC("TellEveryoneIWon", RPCMode.AllBuffered, new object[]
+                this.networkView.RPC("TellEveryoneIWon", RPCMode.AllBuffered, new object[]
                 {
                     PlayerPrefs.GetString("Nickname")
                 });
-                ((AdditionalPlayerInput)((Component)other).gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(true);
+                ((AdditionalPlayerInput)other.gameObject.GetComponent(typeof(AdditionalPlayerInput))).ResetPlayer(true);
             }
         }
     }
