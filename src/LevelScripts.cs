@@ -104,7 +104,7 @@ public class AdditionalPlayerInput : MonoBehaviour
         }
         RuntimeServices.SetProperty(this.mainGUI, "RawTime", this.guiTime);
         RuntimeServices.SetProperty(this.mainGUI, "TimeText", this.textTime);
-        RuntimeServices.SetProperty(this.mainGUI, "HorizontalSpeed", this.horizontalSpeed * 10 * 6);
+        RuntimeServices.SetProperty(this.mainGUI, "HorizontalSpeed", speedReading);
         RuntimeServices.SetProperty(this.mainGUI, "MinSpeed", this.lowestSpeed.ToString("000"));
         // The run timer starts on the first key that is not one of lock keys 6–8 and not the left
         // mouse button, and only while not paused and the multiplayer round has not ended. Key 6

@@ -1100,8 +1100,7 @@ public class MainGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the current fullscreen state, so it must run before the state is toggled if the label
-	/// is to show the state being left.
+	/// Reads the current fullscreen state, so it runs after the state is toggled.
 	/// </summary>
 	public virtual void SetFullscreenString()
 	{
